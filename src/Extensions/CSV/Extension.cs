@@ -189,7 +189,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.CSV
         /// </summary>
         /// <param name="command">実行するコマンドの名称</param>
         /// <returns></returns>
-        protected override ORiN2.ManagedCaoProvBase.CaoManagedProvVariable CreateCommandVariable(string command)
+        protected override CaoManagedProvVariable CreateCommandVariable(string command)
         {
             // Names are compared without case and must match the same constants used in
             // InitializeSystemVariableMap.

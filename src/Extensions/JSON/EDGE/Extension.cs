@@ -4,6 +4,7 @@ using System.Linq;
 using ORiN2.CAO.Provider.Utility;
 using ORiN2.ManagedCaoProvBase;
 using CaoProv.PELVITIA.SYNOTO.Manager.JSON.EDGE;
+using CaoProv.PELVITIA.SYNOTO.Models.JSON;
 using CaoProv.PELVITIA.SYNOTO.Models.JSON.EDGE;
 
 namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.EDGE

@@ -4,7 +4,7 @@ using System.Text;
 
 using CaoProv.PELVITIA.SYNOTO.Error;
 
-namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON.Normal
+namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON
 {
   /// <summary>
   /// REST管理
