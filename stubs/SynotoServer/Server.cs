@@ -25,6 +25,9 @@ namespace SynotoServer
         /// <summary>DataLake records by "kind/tenant/resource".</summary>
         public Dictionary<string, List<Dictionary<string, object>>> Records { get; private set; }
 
+        /// <summary>The line printed for each request served, in order.</summary>
+        public List<string> Requests { get; private set; }
+
         public string Prefix { get; private set; }
 
         public Server(int port, string accessCode, string user, string password, string apiKey)
@@ -36,6 +39,7 @@ namespace SynotoServer
             Tables = new Dictionary<string, List<string>>();
             Bodies = new Dictionary<string, StoredBody>();
             Records = new Dictionary<string, List<Dictionary<string, object>>>();
+            Requests = new List<string>();
             Prefix = string.Format("http://127.0.0.1:{0}/", port);
             // Mono's HttpListener refuses a request whose host differs from a named prefix host,
             // as a proxied request's does, so the listener takes any host on this port.
@@ -98,7 +102,9 @@ namespace SynotoServer
                 // A body or query that cannot be read (bad JSON, a bad number, a bad $filter)
                 reply = new Reply(400, ex.Message);
             }
-            Console.WriteLine("{0} {1} {2}{3}", request.HttpMethod, request.Url.PathAndQuery, reply.Status, reply.Note);
+            string line = string.Format("{0} {1} {2}{3}", request.HttpMethod, Uri.UnescapeDataString(request.Url.PathAndQuery), reply.Status, reply.Note);
+            Requests.Add(line);
+            Console.WriteLine(line);
             var response = context.Response;
             response.StatusCode = reply.Status;
             if (reply.Body != null)
