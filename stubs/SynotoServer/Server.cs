@@ -70,10 +70,7 @@ namespace SynotoServer
                 {
                     return; // the listener was closed
                 }
-                lock (this)
-                {
-                    Handle(context);
-                }
+                Handle(context);
             }
         }
 
