@@ -22,8 +22,9 @@ namespace SynotoServer
             if (request.Headers["Authorization"] != "Basic " + basic || request.Headers["X-Api-Key"] != _apiKey)
                 return new Reply(401, "credentials or API key refused");
             string accept = request.Headers["Accept"];
-            if (segments[3] == "rdb" && accept != null && !accept.Contains("json") && !accept.Contains("*/*"))
-                return new Reply(406, "only JSON can be returned");
+            bool csv = segments[3] == "rdb" && accept != null && accept.Contains("text/csv");
+            if (segments[3] == "rdb" && accept != null && !accept.Contains("json") && !accept.Contains("*/*") && !csv)
+                return new Reply(406, "only JSON or CSV can be returned");
 
             string key = string.Join("/", segments.Skip(3));
             List<Dictionary<string, object>> records;
@@ -57,7 +58,9 @@ namespace SynotoServer
                     found = found.Skip(int.Parse(query["$skip"] ?? "0"));
                     if (query["$top"] != null)
                         found = found.Take(int.Parse(query["$top"]));
-                    reply = new Reply(200, Json.Serialize(found.ToArray()), "application/json; charset=utf-8");
+                    reply = csv
+                        ? new Reply(200, Csv(found.ToArray(), request.Headers["X-Doublequote"] == "true"), "text/csv; charset=utf-8")
+                        : new Reply(200, Json.Serialize(found.ToArray()), "application/json; charset=utf-8");
                     break;
                 case "PUT":
                     if (records.Count == 0)
@@ -84,6 +87,19 @@ namespace SynotoServer
             if (request.Headers["X-Doublequote"] != null)
                 reply.Note = " X-Doublequote=" + request.Headers["X-Doublequote"];
             return reply;
+        }
+
+        /// <summary>
+        /// A line of the field names in the order they first appear, then one line per record;
+        /// quoted fields are wrapped in double quotes, a quote inside doubled.
+        /// </summary>
+        private static string Csv(Dictionary<string, object>[] records, bool quoted)
+        {
+            var names = records.SelectMany(r => r.Keys).Distinct().ToList();
+            Func<IEnumerable<string>, string> line = fields =>
+                string.Join(",", fields.Select(f => quoted ? "\"" + f.Replace("\"", "\"\"") + "\"" : f));
+            var lines = new[] { line(names) }.Concat(records.Select(r => line(names.Select(n => AsText(Value(r, n))))));
+            return string.Join("\n", lines);
         }
 
         private static object Value(Dictionary<string, object> record, string field)

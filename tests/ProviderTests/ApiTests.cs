@@ -92,7 +92,8 @@ namespace ProviderTests
             AssertDataLakeRows(extension, 3, new object[] { "job6", "application/json", null, "n ge 1", 1, 1 });
 
             extension.AddVariable("@RegistJSON", "ResourcePath=job6").Value = "{\"n\":3,\"_date\":\"2026-01-03T00:00:00Z\"}";
-            Assert.Contains("\"n\":3", (string)extension.AddVariable("@ReferenceLatestData", "ResourcePath=job6;Accept=application/json;DoubleQuote=true").Value);
+            Assert.Equal("\"n\",\"_date\"\n\"3\",\"2026-01-03T00:00:00Z\"",
+                extension.AddVariable("@ReferenceLatestData", "ResourcePath=job6;Accept=text/csv;DoubleQuote=true").Value);
             Assert.Equal(2, extension.AddVariable("@RetrieveDataCount", "ResourcePath=job6;Filter=n ge 1").Value);
         }
 
