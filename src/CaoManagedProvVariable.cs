@@ -26,10 +26,11 @@ namespace CaoProv.PELVITIA.SYNOTO
                 // The lookup key combines the parent kind with the name, so the same "@" name can
                 // be published under one parent kind and refused under another.
                 var info = new SystemVariableInfo(this.GetObjectType(), this.Name);
-                // This checks the parent's Extension map, not the static Controller map that
-                // GetSystemVariableInfo reads. The parent must be a CaoManagedProvExtension, or
-                // the cast yields null and the access throws.
-                if ((this.Parent as CaoManagedProvExtension).Extension.SystemVariableMap.ContainsKey(info) == false)
+                // Under an extension this checks the extension's map; under any other parent it
+                // checks the static Controller map that GetSystemVariableInfo reads.
+                var extension = this.Parent as CaoManagedProvExtension;
+                var map = extension != null ? extension.Extension.SystemVariableMap : CaoManagedProvController.systemVariableMap;
+                if (map.ContainsKey(info) == false)
                 {
                     // 公表してないものなら拒否
                     throw new NotImplementedException(Constants.ErrorMessage.NotImplemented);

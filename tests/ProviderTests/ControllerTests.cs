@@ -21,6 +21,8 @@ namespace ProviderTests
             var id = extension.AddVariable("@ID", "");
             id.Value = 42;
             Assert.Equal(42, id.Value);
+            // An "@" name the controller does not publish is refused, not a null reference.
+            Assert.Throws<NotImplementedException>(() => controller.AddVariable("@ID", ""));
         }
 
         [Theory]
