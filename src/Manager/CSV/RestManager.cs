@@ -230,7 +230,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.CSV
                         res.Headers = response.Headers;
 
                         using (var downStream = response.GetResponseStream())
-                        using (var sr = new StreamReader(downStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                        using (var sr = new StreamReader(downStream, Response.GetEncoding(response.ContentType)))
                         {
                             var str = sr.ReadToEnd();
                             // An empty body leaves Content unset instead of "".
@@ -262,7 +262,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.CSV
                             res.Headers = response.Headers;
 
                             using (var downStream = response.GetResponseStream())
-                            using (var sr = new StreamReader(downStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                            using (var sr = new StreamReader(downStream, Response.GetEncoding(response.ContentType)))
                             {
                                 var str = sr.ReadToEnd();
                                 if (!string.IsNullOrEmpty(str))

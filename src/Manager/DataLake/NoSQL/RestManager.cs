@@ -128,7 +128,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
 
             // レスポンスストリームを取得して、内容を文字列として取得
             using (Stream resStream = response.GetResponseStream())
-            using (StreamReader reader = new StreamReader(resStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+            using (StreamReader reader = new StreamReader(resStream, Response.GetEncoding(response.ContentType)))
             {
               string tmp = reader.ReadToEnd();
               if (!string.IsNullOrEmpty(tmp))
@@ -164,7 +164,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
 
               // レスポンスストリームを取得して、内容を文字列として取得
               using (Stream resStream = response.GetResponseStream())
-              using (StreamReader reader = new StreamReader(resStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+              using (StreamReader reader = new StreamReader(resStream, Response.GetEncoding(response.ContentType)))
               {
                 string tmp = reader.ReadToEnd();
                 if (!string.IsNullOrEmpty(tmp))

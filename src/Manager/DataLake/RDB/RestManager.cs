@@ -153,7 +153,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.RDB
                         // The body is decoded with the response's content encoding, or UTF-8 when
                         // none is given.
                         using (Stream stream = response.GetResponseStream())
-                        using (StreamReader reader = new StreamReader(stream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                        using (StreamReader reader = new StreamReader(stream, Response.GetEncoding(response.ContentType)))
                         {
                             string responseText = reader.ReadToEnd();
                             // An empty body leaves Content unset rather than an empty string.
@@ -187,7 +187,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.RDB
                             result.Headers = response.Headers;
 
                             using (Stream stream = response.GetResponseStream())
-                            using (StreamReader reader = new StreamReader(stream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                            using (StreamReader reader = new StreamReader(stream, Response.GetEncoding(response.ContentType)))
                             {
                                 string responseText = reader.ReadToEnd();
                                 if (!string.IsNullOrEmpty(responseText))

@@ -111,9 +111,8 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON.EDGE
 
                         using (var rspStream = response.GetResponseStream())
                         {
-                            // ContentEncoding is treated as a charset name here. An empty value
-                            // falls back to UTF-8, and an unknown name makes GetEncoding throw.
-                            using (StreamReader readerStream = new StreamReader(rspStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                            // The charset that Content-Type names decodes the body; none means UTF-8.
+                            using (StreamReader readerStream = new StreamReader(rspStream, Response.GetEncoding(response.ContentType)))
                             {
                                 string content2 = readerStream.ReadToEnd();
                                 // An empty body leaves Content unset instead of assigning an empty
@@ -153,7 +152,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON.EDGE
 
                             using (var rspStream = response.GetResponseStream())
                             {
-                                using (StreamReader readerStream = new StreamReader(rspStream, string.IsNullOrEmpty(response.ContentEncoding) ? Encoding.UTF8 : Encoding.GetEncoding(response.ContentEncoding)))
+                                using (StreamReader readerStream = new StreamReader(rspStream, Response.GetEncoding(response.ContentType)))
                                 {
                                     string content2 = readerStream.ReadToEnd();
                                     if (!string.IsNullOrEmpty(content2))
