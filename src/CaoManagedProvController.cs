@@ -497,15 +497,15 @@ namespace CaoProv.PELVITIA.SYNOTO
 
       if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNotAvailable) != 0)
       {
-        errorCode = -2146435072; // 0x80100000;
+        errorCode = ErrorManager.ErrorCode.SslPolicyErrorsRemoteCertificateNotAvailable;
       }
       else if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0)
       {
-        errorCode = -2146435071; // 0x80100001;
+        errorCode = ErrorManager.ErrorCode.SslPolicyErrorsRemoteCertificateNameMismatch;
       }
       else if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) != 0)
       {
-        errorCode = -2146435070; // 0x80100002;
+        errorCode = ErrorManager.ErrorCode.SslPolicyErrorsRemoteCertificateChainErrors;
       }
       else
       {
