@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using ORiN2.CAO.Provider.Utility;
 using ORiN2.ManagedCaoProvBase;
@@ -20,7 +19,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.EDGE
 
         protected override void InitializeSystemVariableMap()
         {
-            string[] nonCommands = new string[] 
+            string[] systemVariables = new string[] 
                 { 
                     Constants.VariableName.ID, 
                     Constants.ExecuteCommand.JSON.RegistJson, 
@@ -28,7 +27,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.EDGE
                     Constants.ExecuteCommand.JSON.RegistTxt 
                 };
             // Each name is stored with an "@" prefix, with the same object as key and value.
-            this.SystemVariableMap = ((Func<IEnumerable<SystemVariableInfo>>)(() => nonCommands.Select(w => new SystemVariableInfo(ParentObjectType.Extension, "@" + w))))().ToDictionary(w => w, w => w);
+            this.SystemVariableMap = systemVariables.Select(w => new SystemVariableInfo(ParentObjectType.Extension, "@" + w)).ToDictionary(w => w, w => w);
         }
 
         public override object Execute(string command, object param)

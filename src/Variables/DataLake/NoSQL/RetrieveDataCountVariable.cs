@@ -22,7 +22,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Variables.DataLake.NoSQL
             base.FinalInitialize(bstrName, bstrOption, parent);
             // Common settings are captured here once, at variable creation.
             var reqModel = new Models.DataLake.RetrieveDataCountRequestModel(); //Managerに渡す情報
-            ((CaoManagedProvExtension)(object)parent).Extension.SetBaseRequestParam(reqModel); //Extensionからリクエスト共通情報をコピー
+            ((CaoManagedProvExtension)parent).Extension.SetBaseRequestParam(reqModel); //Extensionからリクエスト共通情報をコピー
             //オプション文字列を解析
             OptionStringParser optPar = new OptionStringParser(bstrOption);
             var resourcePath = optPar[Constants.OptionKey.Variable.DataLake.ResourcePath];

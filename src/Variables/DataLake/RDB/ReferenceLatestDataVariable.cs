@@ -23,7 +23,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Variables.DataLake.RDB
             // Common request settings are copied once at creation, so later changes on the
             // extension do not reach this variable.
             var reqModel = new Models.DataLake.RDB.ReferenceLatestDataRequestModel(); //Managerに渡す情報
-            ((CaoManagedProvExtension)(object)parent).Extension.SetBaseRequestParam(reqModel); //Extensionからリクエスト共通情報をコピー
+            ((CaoManagedProvExtension)parent).Extension.SetBaseRequestParam(reqModel); //Extensionからリクエスト共通情報をコピー
             //オプション文字列を解析
             OptionStringParser optPar = new OptionStringParser(bstrOption);
             var resourcePath = optPar[Constants.OptionKey.Variable.DataLake.ResourcePath];
