@@ -248,8 +248,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.CSV
                     // callback, is rethrown unwrapped so the caller sees the provider error.
                     if (ex.InnerException is SynotoException)
                     {
-                        var cex = (SynotoException)ex.InnerException;
-                        throw cex;
+                        throw (SynotoException)ex.InnerException;
                     }
                     else if (ex.Response != null)
                     {

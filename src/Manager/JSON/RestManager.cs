@@ -100,8 +100,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON
         {
           using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
           {
-            Response restResponse;
-            restResponse = new Response();
+            Response restResponse = new Response();
             restResponse.StatusCode = response.StatusCode;
             restResponse.Headers = response.Headers;
 
@@ -125,8 +124,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON
           // ②Controller側では制御できないエラーによるExceptionの場合
           if (ex.InnerException is SynotoException)
           {
-            SynotoException tmp = (SynotoException)ex.InnerException;
-            throw tmp;
+            throw (SynotoException)ex.InnerException;
           }
 
           // ここから下は②のケース（Controller側では制御できないエラーによるException）
@@ -136,8 +134,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON
           {
             using (HttpWebResponse response = (HttpWebResponse)ex.Response)
             {
-              Response restResponse;
-              restResponse = new Response();
+              Response restResponse = new Response();
               restResponse.StatusCode = response.StatusCode;
               restResponse.Headers = response.Headers;
 

@@ -44,7 +44,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
       var queries = new NameValueCollection();
       queries.Add(Constants.QueryKeyName.DataLake.OrderBy, "_date desc");
       queries.Add(Constants.QueryKeyName.DataLake.Top, "1");
-      u.Query = Functions.ToQueryString(queries); ;
+      u.Query = Functions.ToQueryString(queries);
 
       // リクエストヘッダー
       restMgr.UserID = reqModel.UserID;
@@ -100,7 +100,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
       u.Path = path;
       var queries = new NameValueCollection();
       queries.Add(Constants.QueryKeyName.DataLake.Filter, string.Format("_date eq {0}", reqModel.Date));
-      u.Query = Functions.ToQueryString(queries); ;
+      u.Query = Functions.ToQueryString(queries);
 
       // リクエストヘッダー
       restMgr.UserID = reqModel.UserID;
@@ -156,7 +156,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
       u.Path = path;
       // クエリパラメーター
       var queries = new NameValueCollection();
-      queries.Add(Constants.QueryKeyName.DataLake.OrderBy, string.Format("_date desc"));
+      queries.Add(Constants.QueryKeyName.DataLake.OrderBy, "_date desc");
       if (!string.IsNullOrEmpty(reqModel.Filter))
       {
         queries.Add(Constants.QueryKeyName.DataLake.Filter, reqModel.Filter);
@@ -170,7 +170,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
         queries.Add(Constants.QueryKeyName.DataLake.Skip, reqModel.Skip.Value.ToString());
       }
 
-      u.Query = Functions.ToQueryString(queries); ;
+      u.Query = Functions.ToQueryString(queries);
 
       // リクエストヘッダー
       restMgr.UserID = reqModel.UserID;

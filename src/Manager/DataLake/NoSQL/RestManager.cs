@@ -121,8 +121,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
         {
           using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
           {
-            Response restResponse;
-            restResponse = new Response();
+            Response restResponse = new Response();
             restResponse.StatusCode = response.StatusCode;
             restResponse.Headers = response.Headers;
 
@@ -146,8 +145,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
           // ②Controller側では制御できないエラーによるExceptionの場合
           if (ex.InnerException is SynotoException)
           {
-            SynotoException tmp = (SynotoException)ex.InnerException;
-            throw tmp;
+            throw (SynotoException)ex.InnerException;
           }
 
           // ここから下は②のケース（Controller側では制御できないエラーによるException）
@@ -157,8 +155,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL
           {
             using (HttpWebResponse response = (HttpWebResponse)ex.Response)
             {
-              Response restResponse;
-              restResponse = new Response();
+              Response restResponse = new Response();
               restResponse.StatusCode = response.StatusCode;
               restResponse.Headers = response.Headers;
 

@@ -132,7 +132,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.RDB
             uriBld.Path = path;
             var queryNameValCol = new NameValueCollection();
             // Results are always newest first; the caller's filter cannot change this order.
-            queryNameValCol.Add(Constants.QueryKeyName.DataLake.OrderBy, string.Format("_date desc"));
+            queryNameValCol.Add(Constants.QueryKeyName.DataLake.OrderBy, "_date desc");
             // Filter, Top and Skip are added only when set; Top 0 or Skip 0 are still sent because
             // only null is skipped.
             if (string.IsNullOrEmpty(reqModel.Filter) == false)

@@ -172,8 +172,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.RDB
                     if (ex.InnerException is SynotoException)
                     {
                         // WebExceptionにラップされていたら、中を取り出して上位に投げる。
-                        SynotoException toss = (SynotoException)ex.InnerException;
-                        throw toss;
+                        throw (SynotoException)ex.InnerException;
                     }
 
                     // エラー応答の場合も、レスポンスの内容を結果として返す
