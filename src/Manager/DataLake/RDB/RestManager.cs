@@ -150,8 +150,8 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.DataLake.RDB
                         result.StatusCode = response.StatusCode;
                         result.Headers = response.Headers;
 
-                        // The body is decoded with the response's content encoding, or UTF-8 when
-                        // none is given.
+                        // The body is decoded with the charset that Content-Type names, or UTF-8
+                        // when none is given.
                         using (Stream stream = response.GetResponseStream())
                         using (StreamReader reader = new StreamReader(stream, Response.GetEncoding(response.ContentType)))
                         {
