@@ -178,23 +178,23 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.RDB
         public override void SetBaseRequestParam(CaoProv.PELVITIA.SYNOTO.Models.BaseRequestModelCore model)
         {
             if (!(model is BaseRequestModel)) { throw new ArgumentException(); }
-            var treat = model as BaseRequestModel;
-            // Expects the parent to be a CaoManagedProvController; otherwise baseProc is null and
+            var dataLakeModel = model as BaseRequestModel;
+            // Expects the parent to be a CaoManagedProvController; otherwise parent is null and
             // the next line throws.
-            var baseProc = this._parent as CaoManagedProvController;
+            var parent = this._parent as CaoManagedProvController;
 
-            treat.BaseURL = baseProc.BaseURL;
-            treat.TenantID = this.TenantID;
-            treat.APIVersion = this.APIVersion;
-            treat.UserID = this.UserID;
-            treat.Password = this.Password;
-            treat.APIKey = this.APIKey;
-            treat.Timeout = baseProc.Timeout;
-            treat.ProxyServer = baseProc.ProxyServer;
-            treat.ProxyPort = baseProc.ProxyPort;
-            treat.ProxyUserName = baseProc.ProxyUserName;
-            treat.ProxyPassword = baseProc.ProxyPassword;
-            treat.Insecure = baseProc.Insecure;
+            dataLakeModel.BaseURL = parent.BaseURL;
+            dataLakeModel.TenantID = this.TenantID;
+            dataLakeModel.APIVersion = this.APIVersion;
+            dataLakeModel.UserID = this.UserID;
+            dataLakeModel.Password = this.Password;
+            dataLakeModel.APIKey = this.APIKey;
+            dataLakeModel.Timeout = parent.Timeout;
+            dataLakeModel.ProxyServer = parent.ProxyServer;
+            dataLakeModel.ProxyPort = parent.ProxyPort;
+            dataLakeModel.ProxyUserName = parent.ProxyUserName;
+            dataLakeModel.ProxyPassword = parent.ProxyPassword;
+            dataLakeModel.Insecure = parent.Insecure;
         }
 
         /// <summary>

@@ -41,10 +41,10 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.EDGE
                     // Fetchコマンド共通処理
                     FetchRequestModel model = this.AnalayzeFetchExecuteArg(param);
 
-                    var Response = Manager.JSON.ExecuteManagerBase.Fetch(model, new RestManager());
+                    var response = Manager.JSON.ExecuteManagerBase.Fetch(model, new RestManager());
                     
                     // 返却用
-                    object[] retObjs = new object[] { Response.StatusCode, Response.Headers.ToString(), Response.Content };
+                    object[] retObjs = new object[] { response.StatusCode, response.Headers.ToString(), response.Content };
                     return retObjs;
                 }
                 else if (command.Equals(Constants.ExecuteCommand.JSON.RegistJson, StringComparison.OrdinalIgnoreCase))

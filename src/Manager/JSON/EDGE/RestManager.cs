@@ -114,12 +114,12 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON.EDGE
                             // The charset that Content-Type names decodes the body; none means UTF-8.
                             using (StreamReader readerStream = new StreamReader(rspStream, Response.GetEncoding(response.ContentType)))
                             {
-                                string content2 = readerStream.ReadToEnd();
+                                string responseText = readerStream.ReadToEnd();
                                 // An empty body leaves Content unset instead of assigning an empty
                                 // string.
-                                if (!string.IsNullOrEmpty(content2))
+                                if (!string.IsNullOrEmpty(responseText))
                                 {
-                                    retVal.Content = content2;
+                                    retVal.Content = responseText;
                                 }
                             }
                         }
@@ -154,10 +154,10 @@ namespace CaoProv.PELVITIA.SYNOTO.Manager.JSON.EDGE
                             {
                                 using (StreamReader readerStream = new StreamReader(rspStream, Response.GetEncoding(response.ContentType)))
                                 {
-                                    string content2 = readerStream.ReadToEnd();
-                                    if (!string.IsNullOrEmpty(content2))
+                                    string responseText = readerStream.ReadToEnd();
+                                    if (!string.IsNullOrEmpty(responseText))
                                     {
-                                        retVal.Content = content2;
+                                        retVal.Content = responseText;
                                     }
                                 }
                             }
