@@ -36,7 +36,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.NoSQL {
                     // Registration, counting, update and delete use the shared DataLake manager
                     // base with a new NoSQL RestManager per call.
                     var restRequest = AnalyzeRegistJsonExecuteArg(param);
-                    global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.ExecuteManagerBase.RegistJson(restRequest, new global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL.RestManager());
+                    Manager.DataLake.ExecuteManagerBase.RegistJson(restRequest, new RestManager());
                     return null;
                 }
 
@@ -64,19 +64,19 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.NoSQL {
                 // コマンド：RetrieveDataCount
                 else if (command.Equals(Constants.ExecuteCommand.DataLake.RetrieveDataCount, StringComparison.OrdinalIgnoreCase)) {
                     var restRequest = AnalyzeRetrieveDataCountExecuteArg(param);
-                    var restResponse = global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.ExecuteManagerBase.RetrieveDataCount(restRequest, new global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL.RestManager());
+                    var restResponse = Manager.DataLake.ExecuteManagerBase.RetrieveDataCount(restRequest, new RestManager());
                     return restResponse;
                 }
                 // コマンド：UpdateData
                 else if (command.Equals(Constants.ExecuteCommand.DataLake.UpdateData, StringComparison.OrdinalIgnoreCase)) {
                     var restRequest = AnalyzeUpdateDataExecuteArg(param);
-                    global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.ExecuteManagerBase.UpdateData(restRequest, new global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL.RestManager());
+                    Manager.DataLake.ExecuteManagerBase.UpdateData(restRequest, new RestManager());
                     return null;
                 }
                 // コマンド：DeleteData
                 else if (command.Equals(Constants.ExecuteCommand.DataLake.DeleteData, StringComparison.OrdinalIgnoreCase)) {
                     var restRequest = AnalyzeDeleteDataExecuteArg(param);
-                    global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.ExecuteManagerBase.DeleteData(restRequest, new global::CaoProv.PELVITIA.SYNOTO.Manager.DataLake.NoSQL.RestManager());
+                    Manager.DataLake.ExecuteManagerBase.DeleteData(restRequest, new RestManager());
                     return null;
                 }
             }
@@ -193,12 +193,12 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.NoSQL {
         /// Only DataLake request models are accepted, because the credential fields exist only on
         /// that type.
         /// </summary>
-        public override void SetBaseRequestParam(global::CaoProv.PELVITIA.SYNOTO.Models.BaseRequestModelCore model) {
-            if (!(model is global::CaoProv.PELVITIA.SYNOTO.Models.DataLake.BaseRequestModel)) {
+        public override void SetBaseRequestParam(Models.BaseRequestModelCore model) {
+            if (!(model is Models.DataLake.BaseRequestModel)) {
                 throw new ArgumentException();
             }
 
-            var dataLakeModel = model as global::CaoProv.PELVITIA.SYNOTO.Models.DataLake.BaseRequestModel;
+            var dataLakeModel = model as Models.DataLake.BaseRequestModel;
 
             // This assumes the parent is a CaoManagedProvController; any other parent makes the
             // cast yield null, and the next line then throws NullReferenceException.
@@ -243,22 +243,22 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.NoSQL {
             if (command.Equals(Constants.VariableName.ID, StringComparison.OrdinalIgnoreCase)) {
                 // ReferencePastData, RetrieveData, UpdateData and DeleteData run through Execute
                 // but have no variable here, so they throw NotImplementedException.
-                return new global::CaoProv.PELVITIA.SYNOTO.Variables.IdentifierVariable();
+                return new Variables.IdentifierVariable();
             }
 
             // コマンド：RegistJSON
             else if (command.Equals(Constants.ExecuteCommand.DataLake.RegistJSON, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.DataLake.NoSQL.RegistJsonVariable();
+                return new Variables.DataLake.NoSQL.RegistJsonVariable();
             }
 
             // コマンド：ReferenceLatestData
             else if (command.Equals(Constants.ExecuteCommand.DataLake.ReferenceLatestData, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.DataLake.NoSQL.ReferenceLatestDataVariable();
+                return new Variables.DataLake.NoSQL.ReferenceLatestDataVariable();
             }
 
             // コマンド：RetrieveDataCount
             else if (command.Equals(Constants.ExecuteCommand.DataLake.RetrieveDataCount, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.DataLake.NoSQL.RetrieveDataCountVariable();
+                return new Variables.DataLake.NoSQL.RetrieveDataCountVariable();
             }
 
             // コマンド名がすべて一致しなかった場合、Exceptionを返す

@@ -175,7 +175,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.DataLake.RDB
         /// 対応BaseRequestModelデータ設定
         /// </summary>
         /// <param name="model"></param>
-        public override void SetBaseRequestParam(CaoProv.PELVITIA.SYNOTO.Models.BaseRequestModelCore model)
+        public override void SetBaseRequestParam(Models.BaseRequestModelCore model)
         {
             if (!(model is BaseRequestModel)) { throw new ArgumentException(); }
             var dataLakeModel = model as BaseRequestModel;

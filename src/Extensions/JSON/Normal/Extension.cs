@@ -69,7 +69,7 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.Normal {
                     var requestModel = AnalayzeFetchExecuteArg(param);
                     // Fetch is called on the base manager type with an explicit RestManager,
                     // unlike the Regist commands below.
-                    var responseModel = global::CaoProv.PELVITIA.SYNOTO.Manager.JSON.ExecuteManagerBase.Fetch(requestModel, new RestManager());
+                    var responseModel = Manager.JSON.ExecuteManagerBase.Fetch(requestModel, new RestManager());
                     return new object[] {
                         responseModel.StatusCode,
                         responseModel.Headers.ToString(),
@@ -363,23 +363,23 @@ namespace CaoProv.PELVITIA.SYNOTO.Extensions.JSON.Normal {
             if (command.Equals(Constants.VariableName.ID, StringComparison.OrdinalIgnoreCase)) {
                 // Creates the variable object for each name in the system variable map; an
                 // unmatched name throws, as Execute does.
-                return new CaoProv.PELVITIA.SYNOTO.Variables.IdentifierVariable();
+                return new Variables.IdentifierVariable();
             }
             // コマンド：RegistJSON
             else if (command.Equals(Constants.ExecuteCommand.JSON.RegistJson, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.JSON.Normal.RegistJsonVariable();
+                return new Variables.JSON.Normal.RegistJsonVariable();
             }
             // コマンド：RegistCsv
             else if (command.Equals(Constants.ExecuteCommand.JSON.RegistCsv, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.JSON.Normal.RegistCsvVariable();
+                return new Variables.JSON.Normal.RegistCsvVariable();
             }
             // コマンド：RegistTxt
             else if (command.Equals(Constants.ExecuteCommand.JSON.RegistTxt, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.JSON.Normal.RegistTxtVariable();
+                return new Variables.JSON.Normal.RegistTxtVariable();
             }
             // コマンド：RegistBin
             else if (command.Equals(Constants.ExecuteCommand.JSON.Normal.RegistBin, StringComparison.OrdinalIgnoreCase)) {
-                return new CaoProv.PELVITIA.SYNOTO.Variables.JSON.Normal.RegistBinVariable();
+                return new Variables.JSON.Normal.RegistBinVariable();
             }
 
             // コマンド名がすべて一致しなかった場合、Exceptionを返す
