@@ -320,8 +320,7 @@ namespace CaoProv.PELVITIA.SYNOTO
     {
       get
       {
-        int attr = 0;
-        return attr;
+        return 0;
       }
     }
 

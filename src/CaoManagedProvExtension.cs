@@ -22,7 +22,7 @@ namespace CaoProv.PELVITIA.SYNOTO
         // オプションで指定する拡張の種類。初期値はJSON
         private APIType _apiType = APIType.JSON;
         // @IDで返却するオブジェクト
-        private object _id = (int)0;
+        private object _id = 0;
 
         /// <summary>
         /// 既定のコンストラクタ
